@@ -191,64 +191,64 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
     void OnObjectSounds(int num) {
         switch (num) {
             case 1:
-                Singleton<LetterSounds>.Instance.ObjectIs("Tshirt");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Tshirt"));
                 break;
             case 2:
-                Singleton<LetterSounds>.Instance.ObjectIs("Pots");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Pots"));
                 break;
             case 3:
-                Singleton<LetterSounds>.Instance.ObjectIs("Teddy Bears");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Teddy Bears"));
                 break;
             case 4:
-                Singleton<LetterSounds>.Instance.ObjectIs("Shoes");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Shoes"));
                 break;
             case 5:
-                Singleton<LetterSounds>.Instance.ObjectIs("Flowers");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Flowers"));
                 break;
             case 6:
-                Singleton<LetterSounds>.Instance.ObjectIs("bow");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("bow"));
                 break;
             case 7:
-                Singleton<LetterSounds>.Instance.ObjectIs("Locks");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Locks"));
                 break;
             case 8:
-                Singleton<LetterSounds>.Instance.ObjectIs("Balls");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Balls"));
                 break;
             case 9:
-                Singleton<LetterSounds>.Instance.ObjectIs("Diamonds");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Diamonds"));
                 break;
             case 10:
-                Singleton<LetterSounds>.Instance.ObjectIs("Fan");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Fan"));
                 break;
             case 11:
-                Singleton<LetterSounds>.Instance.ObjectIs("Chocolate");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Chocolate"));
                 break;
             case 12:
-                Singleton<LetterSounds>.Instance.ObjectIs("Birds");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Birds"));
                 break;
             case 13:
-                Singleton<LetterSounds>.Instance.ObjectIs("Candies");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Candies"));
                 break;
             case 14:
-                Singleton<LetterSounds>.Instance.ObjectIs("Caterpillars");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Caterpillars"));
                 break;
             case 15:
-                Singleton<LetterSounds>.Instance.ObjectIs("Fishes");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Fishes"));
                 break;
             case 16:
-                Singleton<LetterSounds>.Instance.ObjectIs("IcecreamCandy");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("IcecreamCandy"));
                 break;
             case 17:
-                Singleton<LetterSounds>.Instance.ObjectIs("Umbrellas");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Umbrellas"));
                 break;
             case 18:
-                Singleton<LetterSounds>.Instance.ObjectIs("Balls");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Balls"));
                 break;
             case 19:
-                Singleton<LetterSounds>.Instance.ObjectIs("Butterflies");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Butterflies"));
                 break;
             case 20:
-                Singleton<LetterSounds>.Instance.ObjectIs("Gifts");
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Gifts"));
                 break;
         }
     }

@@ -105,7 +105,7 @@ public class LionSpine_GamePlay : Singleton<LionSpine_GamePlay>
        IdelCount = 0;
     }
 
-    public IEnumerator ShowingAlphabats(float time)
+    public IEnumerator ShowingAlphabats(float time = 0f)
     {
         if (!IsLionHintOn)
         {
@@ -116,7 +116,7 @@ public class LionSpine_GamePlay : Singleton<LionSpine_GamePlay>
             SketingCount = 0;
         }
     }
-    public IEnumerator ShowingAlphabatsforMotivation(float time)
+    public IEnumerator ShowingAlphabatsforMotivation(float time = 0f)
     {
         if (!IsLionHintOn)
         {

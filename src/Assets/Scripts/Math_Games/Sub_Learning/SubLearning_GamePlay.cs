@@ -138,7 +138,7 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
         else {
             
             yield return new WaitForSeconds(0.2f);
-            Singleton<LetterSounds>.Instance.ObjectIs(ObjectName, 0f);
+            StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs(ObjectName, 0f));
 
             StartCoroutine(Singleton<LionSpine_GamePlay>.Instance.ShowingAlphabats(0f));
             yield return new WaitForSeconds(0.82f);

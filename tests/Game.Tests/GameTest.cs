@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game afresh through the player's own scene, with its data in a new folder,
+// and fails when anything logs an error.
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> Log = new List<string>();
+    readonly List<string> errors = new List<string>();
+    protected readonly string DataPath = Directory.CreateTempSubdirectory().FullName;
+
+    protected GameTest()
+    {
+        Application.logMessageReceived += OnLog;
+        Restart();
+    }
+
+    // A new start of the player on the same data, as when the app is opened again.
+    protected void Restart()
+    {
+        Player.Start(DataPath);
+        UnityEngine.Random.InitState(7);
+    }
+
+    void OnLog(string message, string stackTrace, LogType type)
+    {
+        Log.Add(message);
+        if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) errors.Add(message + "\n" + stackTrace);
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        Assert.Empty(errors);
+    }
+
+    protected static void Run(params string[] commands)
+    {
+        foreach (string command in commands) Player.Run(command);
+    }
+
+    protected static GameObject Find(string path) { return Player.Find(path); }
+
+    protected static string TextOf(string path) { return Find(path).GetComponent<Text>().text; }
+
+    protected static T Screen<T>() where T : MonoBehaviour { return Singleton<StackManager>.Instance.PeekScreen().GetComponent<T>(); }
+}
