@@ -81,11 +81,19 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
         return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
     }
 
-    // The texts that can be seen: active, enabled, on the screen and not empty.
+    // What can be seen: the active texts and toggles on the screen.
     public static IEnumerable<string> Texts(Transform top)
     {
-        return All(top).Where(t => t.gameObject.activeInHierarchy && t.GetComponent<Text>() != null && t.GetComponent<Text>().enabled && t.GetComponent<Text>().text != "" && OnScreen(t.gameObject))
-            .Select(t => PathOf(t, top) + ": " + t.GetComponent<Text>().text.Replace("\n", " "));
+        return All(top).Where(t => t.gameObject.activeInHierarchy && OnScreen(t.gameObject)).Select(t => Shown(t, top)).Where(s => s != null);
+    }
+
+    static string Shown(Transform t, Transform top)
+    {
+        Text text = t.GetComponent<Text>();
+        Toggle toggle = t.GetComponent<Toggle>();
+        if (toggle != null) return PathOf(t, top) + ": " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : ", can't be switched");
+        if (text != null && text.enabled && text.text != "") return PathOf(t, top) + ": " + text.text.Replace("\n", " ");
+        return null;
     }
 
     // The object of the top screen whose path ends with these parts; an active one is preferred.
@@ -124,6 +132,7 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
 
     public static void Drag(GameObject piece, GameObject target)
     {
+        if (!OnScreen(piece)) throw new ArgumentException(piece.name + " is off the screen");
         Vector2 from = ScreenPoint(piece), to = ScreenPoint(target);
         Touch(from, TouchPhase.Began);
         for (int step = 1; step <= 5; step++)
@@ -140,7 +149,11 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
         if (script == null) throw new ArgumentException("no " + typeAndMethod);
         var method = type.GetMethod(typeAndMethod.Substring(dot + 1), Type.EmptyTypes);
         if (method == null) throw new ArgumentException("no " + typeAndMethod);
-        if (method.Invoke(script, null) is IEnumerator routine) script.StartCoroutine(routine);
+        try
+        {
+            if (method.Invoke(script, null) is IEnumerator routine) script.StartCoroutine(routine);
+        }
+        catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
         PlayerLoop.Frame();
     }
 }

@@ -66,7 +66,12 @@ namespace UnityEngine
         // disk, the scripts' static fields back to their first values, as a new process has them.
         public static void Reset()
         {
-            foreach (GameObject go in scene.ToList()) DestroyNow(go);
+            // The old scene goes with its process: no messages reach it.
+            foreach (GameObject go in scene)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             scene.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Input.touches = new Touch[0];
             time = 0; frame = 0;

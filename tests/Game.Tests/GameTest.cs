@@ -34,7 +34,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        Assert.Empty(errors);
+        Assert.True(errors.Count == 0, string.Join("\n", errors));
     }
 
     protected static void Run(params string[] commands)
