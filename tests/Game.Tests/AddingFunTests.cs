@@ -126,13 +126,9 @@ public class AddingFunTests : GameTest
     {
         int largest = 0;
         foreach (int completed in new[] { 0, 10 })
-            for (int seed = 0; seed < 15; seed++)
+            EachFirstRound("AddLearning", "AddLearningCompletionCount", completed, 5, most =>
             {
-                PlayerPrefs.SetInt("AddLearningCompletionCount", completed);
-                Restart();
-                UnityEngine.Random.InitState(seed);
-                Run("open AddLearning", "wait 5");
-                int most = completed < 10 ? 5 : 10, a = Number(1), b = Number(2);
+                int a = Number(1), b = Number(2);
                 Assert.InRange(a, 1, most);
                 Assert.InRange(b, 1, most);
                 // a sum over the range is cut down; most + most keeps its first number and, as Range(1, 1) is 1, ends most + 1
@@ -142,7 +138,7 @@ public class AddingFunTests : GameTest
                 Assert.Contains(a + b, options);
                 Assert.All(options.Where(o => o != a + b), o => Assert.InRange(o, 1, most));
                 if (completed == 10) largest = Math.Max(largest, a + b);
-            }
+            });
         Assert.True(largest > 5);
     }
 }

@@ -64,13 +64,8 @@ public class AddingQuizTests : GameTest
     {
         int largest = 0;
         foreach (int completed in new[] { 0, 10 })
-            for (int seed = 0; seed < 15; seed++)
+            EachFirstRound("AddExam", "AddExamNumberCompletionCount", completed, 5, most =>
             {
-                PlayerPrefs.SetInt("AddExamNumberCompletionCount", completed);
-                Restart();
-                UnityEngine.Random.InitState(seed);
-                Run("open AddExam", "wait 5");
-                int most = completed < 10 ? 5 : 10;
                 int a = int.Parse(TextOf("NumberPart_1/Text")), b = int.Parse(TextOf("NumberPart_2/Text"));
                 Assert.InRange(a, 1, most);
                 Assert.InRange(b, 1, most);
@@ -79,7 +74,7 @@ public class AddingQuizTests : GameTest
                 Assert.Contains(a + b, options);
                 Assert.All(options.Where(o => o != a + b), o => Assert.InRange(o, 1, most));
                 if (completed == 10) largest = Math.Max(largest, Math.Max(a, b));
-            }
+            });
         Assert.True(largest > 5);
     }
 }

@@ -154,20 +154,16 @@ public class CompareNumbersTests : GameTest
     public void NumbersStayWithinFiveUntilTenRoundsAreDoneThenReachTen()
     {
         int largest = 0;
+        PlayerPrefs.SetInt("MinMaxtHelp", 1);
         foreach (int completed in new[] { 0, 10 })
-            for (int seed = 0; seed < 12; seed++)
+            EachFirstRound("MinMax", "MinMaxNumberCompletionCount", completed, 5, most =>
             {
-                PlayerPrefs.SetInt("MinMaxtHelp", 1);
-                PlayerPrefs.SetInt("MinMaxNumberCompletionCount", completed);
-                Restart();
-                UnityEngine.Random.InitState(seed);
-                Run("open MinMax", "wait 5");
                 int a = int.Parse(TextOf(LeftNumber)), b = int.Parse(TextOf(RightNumber));
-                Assert.InRange(a, 1, completed < 10 ? 5 : 10);
-                Assert.InRange(b, 1, completed < 10 ? 5 : 10);
+                Assert.InRange(a, 1, most);
+                Assert.InRange(b, 1, most);
                 Assert.Equal(a, Find("ObjectPanel_Left/Objects_Container/MinMaxObject_" + a).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
                 if (completed == 10) largest = Math.Max(largest, Math.Max(a, b));
-            }
+            });
         Assert.True(largest > 5);
     }
 }

@@ -37,6 +37,20 @@ public abstract class GameTest : IDisposable
         Assert.True(errors.Count == 0, string.Join("\n", errors));
     }
 
+    // Opens the screen on a fresh start for each of 15 seeds, with this completion count kept, and hands
+    // each first round to check with the most that a number may be at that count.
+    protected void EachFirstRound(string screen, string countKey, int completed, float wait, Action<int> check)
+    {
+        for (int seed = 0; seed < 15; seed++)
+        {
+            PlayerPrefs.SetInt(countKey, completed);
+            Restart();
+            UnityEngine.Random.InitState(seed);
+            Run("open " + screen, "wait " + wait);
+            check(completed < 10 ? 5 : 10);
+        }
+    }
+
     protected static void Run(params string[] commands)
     {
         foreach (string command in commands) Player.Run(command);

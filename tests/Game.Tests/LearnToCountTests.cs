@@ -140,20 +140,16 @@ public class LearnToCountTests : GameTest
     {
         int largest = 0;
         foreach (int completed in new[] { 9, 10 })
-            for (int seed = 0; seed < 15; seed++)
+            EachFirstRound("MatchObject", "MatchNumberCompletionCount", completed, 1, most =>
             {
-                PlayerPrefs.SetInt("MatchNumberCompletionCount", completed);
-                Restart();
-                UnityEngine.Random.InitState(seed);
-                Run("open MatchObject", "wait 1");
-                int most = completed < 10 ? 5 : 10, count = Count();
+                int count = Count();
                 var options = Options.Select(o => int.Parse(TextOf(o + "/Text"))).ToList();
                 Assert.InRange(count, 1, most);
                 Assert.Equal(3, options.Distinct().Count());
                 Assert.Contains(count, options);
                 Assert.All(options, o => Assert.InRange(o, 1, most));
                 if (completed == 10) largest = Math.Max(largest, count);
-            }
+            });
         Assert.True(largest > 5);
     }
 }

@@ -99,24 +99,20 @@ public class SubtractingFunTests : GameTest
     {
         int largest = 0;
         foreach (int completed in new[] { 0, 10 })
-            for (int seed = 0; seed < 15; seed++)
+            EachFirstRound("SubLearning", "SubLearningNumberCompletionCount", completed, 5, most =>
             {
-                PlayerPrefs.SetInt("SubLearningNumberCompletionCount", completed);
-                Restart();
-                UnityEngine.Random.InitState(seed);
-                Run("open SubLearning", "wait 5");
                 int a = Number("Number1"), b = Number("Number2");
-                Assert.InRange(a, 1, completed < 10 ? 5 : 10);
+                Assert.InRange(a, 1, most);
                 Assert.InRange(b, 1, a);
                 var options = Options.Select(OptionValue).ToList();
                 Assert.Equal(3, options.Distinct().Count());
                 Assert.Contains(a - b, options);
-                Assert.All(options, o => Assert.InRange(o, 0, completed < 10 ? 5 : 10));
+                Assert.All(options, o => Assert.InRange(o, 0, most));
                 Transform objects = Find("ObjectPanel/SubLearningObject_" + a).transform;
                 Assert.Equal(a, objects.Cast<Transform>().Count(t => t.gameObject.activeSelf));
                 Assert.Equal(a - b, objects.Cast<Transform>().Count(t => t.Find(t.name).GetComponent<Button>().interactable));
                 largest = Math.Max(largest, a);
-            }
+            });
         Assert.True(largest > 5);
     }
 

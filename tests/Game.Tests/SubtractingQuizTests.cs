@@ -82,13 +82,8 @@ public class SubtractingQuizTests : GameTest
     {
         int largest = 0;
         foreach (int completed in new[] { 0, 10 })
-            for (int seed = 0; seed < 15; seed++)
+            EachFirstRound("SubExam", "SubExamNumberCompletionCount", completed, 5, most =>
             {
-                PlayerPrefs.SetInt("SubExamNumberCompletionCount", completed);
-                Restart();
-                UnityEngine.Random.InitState(seed);
-                Run("open SubExam", "wait 5");
-                int most = completed < 10 ? 5 : 10;
                 int a = int.Parse(TextOf("NumberPart_1/Text")), b = int.Parse(TextOf("NumberPart_2/Text"));
                 Assert.InRange(a, 1, most);
                 Assert.InRange(b, 1, a);
@@ -97,7 +92,7 @@ public class SubtractingQuizTests : GameTest
                 Assert.Contains(a - b, options);
                 Assert.All(options, o => Assert.InRange(o, 0, most));
                 if (completed == 10) largest = Math.Max(largest, a);
-            }
+            });
         Assert.True(largest > 5);
     }
 
