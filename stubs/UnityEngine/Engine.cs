@@ -29,14 +29,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Application.Log(message + "", "", LogType.Log); }
-        public static void LogWarning(object message) { Application.Log(message + "", "", LogType.Warning); }
         public static void LogError(object message) { Application.Log(message + "", Environment.StackTrace, LogType.Error); }
         public static void LogException(Exception e) { Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception); }
     }
 
     public static class Time
     {
-        public static float time { get { return PlayerLoop.time; } }
         public static float deltaTime { get { return PlayerLoop.FrameTime; } }
     }
 
@@ -123,7 +121,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
 
         internal bool Contains(Vector2 point)

@@ -39,8 +39,7 @@ namespace UnityEngine
             return original is Component ? copy.GetComponent(original.GetType()) : copy;
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { if (obj) PlayerLoop.QueueDestroy(obj, t); }
+        public static void Destroy(Object obj) { if (obj) PlayerLoop.QueueDestroy(obj); }
 
         public static Object FindObjectOfType(Type type, bool includeInactive)
         {
@@ -107,8 +106,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }

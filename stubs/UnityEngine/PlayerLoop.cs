@@ -35,8 +35,6 @@ namespace UnityEngine
             return PlayerLoop.StartCoroutine(this, (IEnumerator)PlayerLoop.Call(this, methodName, true), methodName);
         }
         public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(c => c == routine); }
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
@@ -52,7 +50,7 @@ namespace UnityEngine
         static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static Dictionary<FieldInfo, object> initialStatics;
 
@@ -125,10 +123,10 @@ namespace UnityEngine
                 Step(c);
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (var pair in destroyQueue.Where(p => p.Key <= time + 1e-4f).ToList())
+            foreach (Object obj in destroyQueue.ToList())
             {
-                destroyQueue.Remove(pair);
-                if (pair.Value) DestroyNow(pair.Value);
+                destroyQueue.Remove(obj);
+                if (obj) DestroyNow(obj);
             }
         }
 
@@ -261,9 +259,9 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            destroyQueue.Add(new KeyValuePair<float, Object>(time + delay, obj));
+            destroyQueue.Add(obj);
         }
 
         static void DestroyNow(Object obj)

@@ -36,7 +36,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         internal void Invoke(Component sender)
         {
             InvokePersistent(sender, null);
