@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (the host's part, not the game's): it builds the game's scene, opens the
 // main screen and plays commands from standard input, one a line, printing the log as it happens.
-//   seed N | open <screen> | tap <path> | drag <path> <path> | wait <seconds> | show | back | call <Type>.<Method>
+//   seed N | open <screen> | tap <path> | drag <path> <path> | wait <seconds> | show | back | pause | call <Type>.<Method>
 // A path is relative to the top screen and may be shortened to its unique last parts.
 using System;
 using System.Collections;
@@ -47,7 +47,7 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
             if (line.Trim().Length == 0) continue;
             Console.WriteLine("> " + line.Trim());
             try { Run(line); }
-            catch (ArgumentException e) { Console.WriteLine("? " + e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.WriteLine("? " + e.Message); }
         }
     }
 
@@ -62,11 +62,19 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
             case "wait": PlayerLoop.Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "show": Console.WriteLine(string.Join("\n", Texts(Top()))); break;
             case "back": Singleton<StackManager>.Instance.OnBackButtonPressed(true); PlayerLoop.Frame(); break;
+            case "pause": Pause(true); Pause(false); PlayerLoop.Frame(); break;
             case "tap": Tap(Find(argument)); break;
             case "drag": if (words.Length < 3) throw new ArgumentException("drag <path> <path>"); Drag(Find(argument), Find(words[2])); break;
             case "call": Call(argument); break;
             default: throw new ArgumentException("unknown command " + words[0]);
         }
+    }
+
+    // The app goes to the background, or comes back from it, as Unity tells the active scripts.
+    static void Pause(bool paused)
+    {
+        PlayerLoop.SendToScripts("OnApplicationPause", paused);
+        PlayerLoop.SendToScripts("OnApplicationFocus", !paused);
     }
 
     static Transform Top() { return Singleton<StackManager>.Instance.PeekScreen().transform; }
@@ -81,7 +89,7 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
         return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
     }
 
-    // What can be seen: the active texts and toggles on the screen.
+    // What can be seen: the active texts, toggles and tappable objects with no text on the screen.
     public static IEnumerable<string> Texts(Transform top)
     {
         return All(top).Where(t => t.gameObject.activeInHierarchy && OnScreen(t.gameObject)).Select(t => Shown(t, top)).Where(s => s != null);
@@ -93,6 +101,7 @@ ParticleSpawn: SpawnPool(poolName=ParticleSpawn; prefabs=$Prefabs/Particles/toy_
         Toggle toggle = t.GetComponent<Toggle>();
         if (toggle != null) return PathOf(t, top) + ": " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : ", can't be switched");
         if (text != null && text.enabled && text.text != "") return PathOf(t, top) + ": " + text.text.Replace("\n", " ");
+        if (t.GetComponent<Button>() != null && t.GetComponentInChildren<Text>() == null) return PathOf(t, top) + ": (tap)";
         return null;
     }
 

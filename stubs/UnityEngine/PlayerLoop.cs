@@ -136,6 +136,12 @@ namespace UnityEngine
             do Frame(); while (time < end - 1e-4f);
         }
 
+        // A message of the host (e.g. OnApplicationPause) to every active script.
+        public static void SendToScripts(string methodName, object argument)
+        {
+            foreach (MonoBehaviour mb in Behaviours().Where(b => b.onEnabledCalled)) Call(mb, methodName, false, argument);
+        }
+
         static IEnumerable<MonoBehaviour> Behaviours()
         {
             return scene.ToList().Where(go => go).SelectMany(go => go.components.OfType<MonoBehaviour>().ToList());

@@ -97,7 +97,7 @@ public class AddingFunTests : GameTest
         for (int next = 1; next <= 18; next++)
         {
             if (game.Find("MainPanel") != null) Run("drag " + Block(true) + " Result", "wait 8");
-            Run("call AddLearning_GamePlay.OnNext", "wait 6");
+            Run("tap NextButton", "wait 6");
             string screen = screens.GetValueOrDefault(next, "MainPanel");
             Assert.True(game.Find(screen) != null, next + ": " + screen);
             Assert.Single(game.Cast<Transform>(), t => screens.ContainsValue(t.name) || t.name == "MainPanel");

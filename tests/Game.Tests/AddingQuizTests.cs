@@ -48,6 +48,17 @@ public class AddingQuizTests : GameTest
     }
 
     [Fact]
+    public void PauseKeepsTheCompletionCountWhileTheGameIsOpen()
+    {
+        Run("open AddExam", "wait 5");
+        SolveRound();
+        SolveRound();
+        Run("pause");
+        Restart();
+        Assert.Equal(2, PlayerPrefs.GetInt("AddExamNumberCompletionCount"));
+    }
+
+    [Fact]
     public void NextGivesANewSumAndTheThirdNextTheGoodJobScreen()
     {
         Run("open AddExam", "wait 5");

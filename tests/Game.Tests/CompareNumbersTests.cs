@@ -25,12 +25,7 @@ public class CompareNumbersTests : GameTest
 
     static bool Has(string child) { return Find("MinMax").transform.Find(child) != null; }
 
-    // The blank sticker, gift and stamp screens bring no Next button in; elsewhere it must be on the screen.
-    static void Next()
-    {
-        bool blank = Has("CollectSticker") || Has("GiftBox") || Has("StampCollection");
-        Run(blank ? "call MinMaxCheck.OnNext" : "tap NextButton", "wait 6");
-    }
+    static void Next() { Run("tap NextButton", "wait 6"); }
 
     [Fact]
     public void ThreeRoundsWithAWrongAnswerAGoodJobAndBack()

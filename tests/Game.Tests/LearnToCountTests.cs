@@ -127,8 +127,7 @@ public class LearnToCountTests : GameTest
         {
             string reward = Rewards.FirstOrDefault(r => Find("MatchObject").transform.Find(r) != null);
             if (reward == null) Solve();
-            // The sticker, gift and stamp screens are blank: their own (missing) scripts would call OnNext.
-            Run(reward == null || reward == "GoodJob" ? "tap NextButton" : "call MatchObject_GamePlay.OnNext", "wait 6");
+            Run("tap NextButton", "wait 6");
             seen.Add(Rewards.FirstOrDefault(r => Find("MatchObject").transform.Find(r) != null) ?? Count().ToString());
         }
         Assert.Equal(new[] { 2, 5, 8, 11, 14, 17, 20 }, Enumerable.Range(1, 20).Where(n => Rewards.Contains(seen[n - 1])));

@@ -149,7 +149,7 @@ public class SubtractingFunTests : GameTest
                 Assert.InRange(Number("Number2"), 0, Number("Number1"));
                 Run("drag " + Piece(true) + " Result", "wait 9");
             }
-            Run(NextShown() ? "tap NextButton" : "call SubLearning_GamePlay.OnNext", "wait 7");
+            Run("tap NextButton", "wait 7");
             seen.Add(screens.FirstOrDefault(s => game.Find(s) != null) ?? "round");
         }
         Assert.Equal(new[] { "round", "GoodJob", "round", "round", "CollectSticker", "round", "round", "GoodJob", "round", "round",

@@ -109,7 +109,7 @@ public class SubtractingQuizTests : GameTest
                 Assert.True(Answer() >= 0);
                 Run("drag " + Option(true) + " MatchPart", "wait 8");
             }
-            Run("call SubtractionExam_GamePlay.OnNext", "wait 6");
+            Run("tap NextButton", "wait 6");
             foreach (string screen in new[] { "GoodJob", "CollectSticker", "GiftBox", "StampCollection" })
                 if (game.transform.Find(screen) != null) shown.Add(next + " " + screen);
         }
