@@ -81,11 +81,13 @@ public class AddingFunTests : GameTest
         Run("open AddLearning", "wait 5");
         int a = Number(1), b = Number(2);
         string[] options = Options().OrderBy(o => o).ToArray();
-        Run("call AddLearning_GamePlay.OnReplay", "wait 3");
+        Run("wait 1.3", "call AddLearning_GamePlay.OnReplay", "wait 3");
         Assert.Equal((a, b), (Number(1), Number(2)));
         Assert.Equal(options, Options().OrderBy(o => o).ToArray());
         Assert.Contains("sound: Tshirt", Log);
         Assert.False(Find("ReplayButton").activeSelf);
+        ReplayDuringAndAfterTheCelebration("AddLearning_GamePlay", () => "drag " + Block(true) + " Result", "ResultImage/Text", "Number1/Text");
+        Assert.Equal((a, b), (Number(1), Number(2)));
     }
 
     [Fact]
@@ -103,6 +105,8 @@ public class AddingFunTests : GameTest
             Assert.Single(game.Cast<Transform>(), t => screens.ContainsValue(t.name) || t.name == "MainPanel");
         }
         Assert.Equal(12, Rows().Length);
+        Assert.Contains("sound: IcecreamCandy", Log);
+        Assert.DoesNotContain("sound: Candies", Log);
     }
 
     [Fact]
@@ -122,6 +126,14 @@ public class AddingFunTests : GameTest
     }
 
     [Fact]
+    public void BackWhileTheNextRoundComesInLeavesInputOn()
+    {
+        Run("open AddLearning", "wait 5");
+        Run("drag " + Block(true) + " Result", "wait 8", "tap NextButton", "wait 2.6", "back", "wait 5");
+        Assert.True(InputController.canInput);
+    }
+
+    [Fact]
     public void NumbersAndSumStayWithinFiveUntilTenRoundsAreCompletedThenWithinTen()
     {
         int largest = 0;
@@ -131,8 +143,7 @@ public class AddingFunTests : GameTest
                 int a = Number(1), b = Number(2);
                 Assert.InRange(a, 1, most);
                 Assert.InRange(b, 1, most);
-                // a sum over the range is cut down; most + most keeps its first number and, as Range(1, 1) is 1, ends most + 1
-                Assert.True(a + b <= most || (a, b) == (most, 1), a + " + " + b);
+                Assert.True(a + b <= most, a + " + " + b);
                 var options = Options().Select(int.Parse).ToList();
                 Assert.Equal(3, options.Distinct().Count());
                 Assert.Contains(a + b, options);

@@ -71,6 +71,19 @@ public class AddingQuizTests : GameTest
     }
 
     [Fact]
+    public void ReplayAsksTheSumAgainAndTheLionStillPromptsEveryThirteenSeconds()
+    {
+        Run("open AddExam", "wait 5");
+        int sum = Sum();
+        ReplayDuringAndAfterTheCelebration("AdditionExam_GamePlay", () => "drag " + Option(true) + " MatchPart", "MatchPart/Parent_Text/Text", "NumberPart_1/Text");
+        Run("call AdditionExam_GamePlay.OnReplay", "wait 5");
+        Assert.Equal(sum, Sum());
+        int logged = Log.Count;
+        Run("wait 26");
+        Assert.Equal(2, Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt"));
+    }
+
+    [Fact]
     public void NumbersStayInTheRangeTheCompletionCountAllowsWithThreeDistinctOptionsHoldingTheSum()
     {
         int largest = 0;
@@ -80,6 +93,7 @@ public class AddingQuizTests : GameTest
                 int a = int.Parse(TextOf("NumberPart_1/Text")), b = int.Parse(TextOf("NumberPart_2/Text"));
                 Assert.InRange(a, 1, most);
                 Assert.InRange(b, 1, most);
+                Assert.InRange(a + b, 2, most);
                 var options = Options.Select(o => int.Parse(TextOf(o + "/Text"))).ToList();
                 Assert.Equal(3, options.Distinct().Count());
                 Assert.Contains(a + b, options);

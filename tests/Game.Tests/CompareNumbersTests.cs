@@ -37,6 +37,7 @@ public class CompareNumbersTests : GameTest
         Vector3 start = Find(wrong).transform.position;
         Run("drag " + wrong + " MatchPart", "wait 1");
         Assert.Contains("sound: NoSound", Log);
+        Assert.Contains("sound: WrongMatch", Log);
         Assert.Equal(start, Find(wrong).transform.position);
         Assert.Equal("?", TextOf(Question));
 
@@ -119,15 +120,42 @@ public class CompareNumbersTests : GameTest
     public void ReplayAsksTheSameQuestionAgain()
     {
         Run("open MinMax", "wait 5");
-        string question = Numbers();
+        string question = Numbers(), left = "ObjectPanel_Left/Objects_Container/MinMaxObject_" + TextOf(LeftNumber) + "/Object_";
+        Run("wait 1.5", "call MinMaxCheck.OnReplay", "wait 5");
+        Assert.Equal(question, Numbers());
+        for (int i = 1; i <= int.Parse(TextOf(LeftNumber)); i++) Run("tap " + left + i + "/Object_" + i, "wait 1");
         SolveRound();
         Run("call MinMaxCheck.OnReplay", "wait 5");
         Assert.Equal(question, Numbers());
+        int logged = Log.Count;
+        Run("tap " + left + "1/Object_1", "wait 1");
+        Assert.Contains("sound: one", Log.Skip(logged));
+        ReplayDuringAndAfterTheCelebration("MinMaxCheck", () => "drag " + Option(true) + " MatchPart", Question, null);
         Assert.Equal("?", TextOf(Question));
         Assert.False(Find("ReplayButton").activeSelf);
         Assert.Contains("sound: Tshirt", Log);
         SolveRound();
         Assert.Equal(Sign(), TextOf(Question));
+    }
+
+    [Fact]
+    public void AfterTheFourthRoundOnlyOneRoundMayHoldAZero()
+    {
+        Run("open MinMax", "wait 5");
+        for (int round = 1; round <= 4; round++)
+        {
+            SolveRound();
+            Next();
+            if (Has("GoodJob")) Next();
+        }
+        // with these seeds the fifth round is 1 ? 0, and the sixth would draw a 0 on the left if it still could
+        UnityEngine.Random.InitState(1);
+        Next();
+        Assert.Equal("1?0", Numbers());
+        SolveRound();
+        UnityEngine.Random.InitState(14);
+        Next();
+        Assert.NotEqual("0", TextOf(LeftNumber));
     }
 
     [Fact]

@@ -51,6 +51,19 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    // Wins the round and replays it as its celebration starts, while the sum is spoken and once it is over: each time
+    // the question comes back unanswered, with the Next button down and no wave on the given number.
+    protected static void ReplayDuringAndAfterTheCelebration(string game, Func<string> rightDrag, string question, string waveNumber)
+    {
+        foreach (string wait in new[] { "0.5", "2.5", "8" })
+        {
+            Run(rightDrag(), "wait " + wait, "call " + game + ".OnReplay", "wait 6");
+            Assert.Equal("?", TextOf(question));
+            Assert.Equal(-610f, Find("NextButton").transform.localPosition.y);
+            if (waveNumber != null) Assert.False(Find(waveNumber).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CompleteAnim"), wait);
+        }
+    }
+
     protected static void Run(params string[] commands)
     {
         foreach (string command in commands) Player.Run(command);

@@ -98,12 +98,30 @@ public class LearnToCountTests : GameTest
     }
 
     [Fact]
+    public void PauseDuringADragSendsThePieceBackAndLeavesTheCloseSliderWorking()
+    {
+        Run("open MatchObject", "wait 5");
+        GameObject piece = Find(Option(false));
+        Vector3 start = piece.transform.position;
+        Input.touches = new[] { new Touch { fingerId = 0, position = Camera.main.WorldToScreenPoint(start), phase = TouchPhase.Began } };
+        PlayerLoop.Frame();
+        Input.touches = new Touch[0];
+        Assert.False(Find("GamePlayClose/Slider").GetComponent<UnityEngine.UI.GraphicRaycaster>().enabled);
+        Run("pause", "wait 1");
+        Assert.True(Find("GamePlayClose/Slider").GetComponent<UnityEngine.UI.GraphicRaycaster>().enabled);
+        Assert.Equal(start, piece.transform.position);
+    }
+
+    [Fact]
     public void ReplayAsksTheSameQuestionAgain()
     {
         Run("open MatchObject", "wait 5");
         Assert.False(Find("ReplayButton").activeSelf);
         int count = Count();
         var options = Options.Select(o => TextOf(o + "/Text")).OrderBy(t => t).ToList();
+        Run("wait 3.5", "call MatchObject_GamePlay.OnReplay", "wait 5");
+        Assert.Equal(count, Count());
+        for (int j = 1; j <= count; j++) Run("tap " + Item(j), "wait 1");
         Solve();
         string popup = TextOf("popup_present/text/Text");
         int before = Log.Count;
@@ -114,6 +132,9 @@ public class LearnToCountTests : GameTest
         Assert.Equal("?", TextOf("MatchPart/Parent_Text/Text"));
         Assert.Equal(-610f, NextButtonY());
         Assert.Contains("sound: " + popup.Substring(count.ToString().Length + 1).Replace(" ", ""), Log.Skip(before));
+        Run("tap " + Item(1), "wait 1");
+        Assert.Equal(new[] { "sound: one" }, NumbersSaid(before));
+        ReplayDuringAndAfterTheCelebration("MatchObject_GamePlay", () => "drag " + Option(true) + " MatchPart", "MatchPart/Parent_Text/Text", null);
         Solve();
         Assert.Equal(popup, TextOf("popup_present/text/Text"));
     }

@@ -125,14 +125,20 @@ public class SubtractingFunTests : GameTest
         var options = Options.Select(OptionValue).OrderBy(o => o).ToList();
         string[] names = Screen<SubLearning_GamePlay>().ImageName.ImageIndexList[a - 1].ImageName;
         int logged = Log.Count;
-        Run("call SubLearning_GamePlay.OnReplay", "wait 5");
+        Run("wait 0.7", "call SubLearning_GamePlay.OnReplay", "wait 5");
         Assert.Equal((a, b), (Number("Number1"), Number("Number2")));
         Assert.Equal(options, Options.Select(OptionValue).OrderBy(o => o));
         Assert.Contains(Log.Skip(logged), l => names.Any(n => l == "sound: " + n.Replace(" ", "")));
+        logged = Log.Count;
+        Run("wait 26");
+        Assert.Equal(2, Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt"));
         Run("drag " + Piece(true) + " Result", "wait 9");
         XElement row = Assert.Single(Rows());
         Assert.Equal(a + " - " + b + " = " + (a - b), (string)row.Attribute("Equation"));
         Assert.Equal("1", (string)row.Attribute("Retry"));
+        Run("call SubLearning_GamePlay.OnReplay", "wait 6");
+        ReplayDuringAndAfterTheCelebration("SubLearning_GamePlay", () => "drag " + Piece(true) + " Result", "ResultImage/Text", "Number1/Text");
+        Assert.Equal((a, b), (Number("Number1"), Number("Number2")));
     }
 
     [Fact]

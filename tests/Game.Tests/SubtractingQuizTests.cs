@@ -69,12 +69,16 @@ public class SubtractingQuizTests : GameTest
         Assert.False(Find("ReplayButton").activeSelf);
         string question = Question();
         var options = Options.Select(o => TextOf(o + "/Text")).OrderBy(t => t).ToList();
-        Run("call SubtractionExam_GamePlay.OnReplay", "wait 4");
+        Run("wait 1.2", "call SubtractionExam_GamePlay.OnReplay", "wait 4");
 
         Assert.Equal(question, Question());
         Assert.Equal(options, Options.Select(o => TextOf(o + "/Text")).OrderBy(t => t));
-        Run("drag " + Option(true) + " MatchPart", "wait 8");
-        Assert.Equal(question, (string)Assert.Single(Rows()).Attribute("Equation"));
+        int logged = Log.Count;
+        Run("wait 26");
+        Assert.Equal(2, Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt"));
+        ReplayDuringAndAfterTheCelebration("SubtractionExam_GamePlay", () => "drag " + Option(true) + " MatchPart", "MatchPart/Parent_Text/Text", "NumberPart_1/Text");
+        Assert.Equal(question, Question());
+        Assert.All(Rows(), row => Assert.Equal(question, (string)row.Attribute("Equation")));
     }
 
     [Fact]

@@ -227,7 +227,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
                 StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Birds"));
                 break;
             case 13:
-                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Candies"));
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("IcecreamCandy"));
                 break;
             case 14:
                 StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Caterpillars"));
@@ -236,7 +236,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
                 StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Fishes"));
                 break;
             case 16:
-                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("IcecreamCandy"));
+                StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Hat"));
                 break;
             case 17:
                 StartCoroutine(Singleton<LetterSounds>.Instance.ObjectIs("Umbrellas"));
@@ -310,7 +310,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             Second_Random_number = UnityEngine.Random.Range(RandomNumberStartRange, RandomNumberEndRange);
             Result = First_Random_Number + Second_Random_number;
 
-            if (Result > RandomNumberEndRange - 1) {
+            while (Result > RandomNumberEndRange - 1) {
                 if (First_Random_Number > Second_Random_number) {
                     First_Random_Number = UnityEngine.Random.Range(RandomNumberStartRange, RandomNumberEndRange - First_Random_Number);
                 } else if (Second_Random_number > First_Random_Number) {
@@ -1142,7 +1142,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
     }
 
     public IEnumerator OnClose() {
-        StopCoroutine("OnNextButtonClick");
+        StopCoroutine("OnNextPress");
         CancelInvoke("ShowAlphabets");
         IsGameLoadFirst = false;
         StopCoroutine("OnComplete");
@@ -1206,6 +1206,10 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
     IEnumerator OnReplayMode() {
         Singleton<AudioManager>.Instance.PlayButtonClickSound();
         IsReplay = true;
+        CancelInvoke("QuestionAnimRandom");
+        StopCoroutine("OnComplete");
+        StopCoroutine("OnCompleteCountAnim");
+        StopCoroutine("OncompleteWave");
         ReplayBtn.SetActive(false);
         if (MainPanel != null) {
             Destroy(MainPanel.gameObject);

@@ -387,6 +387,10 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
                         RandomNumberStartRange = 1;
                     }
                     Second_Random_number = Random.Range(RandomNumberStartRange, RandomNumberEndRange);
+                    if (Second_Random_number == 0)
+                    {
+                        IsZeroGenerated = true;
+                    }
                 }
             }
 
@@ -995,12 +999,12 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
                         else
                         {
                             Singleton<LionSpine_GamePlay>.Instance.WrongAnimationCall();
-                            SelectedTouchPiece.transform.position = oldposition;
                             float distance = Vector2.Distance(new Vector2(0, 0), SelectedTouchPiece.transform.localPosition);
                             if (distance > 145)
                             {
                                 StartCoroutine(PlayClip(WrongMatchSound, 0));
                             }
+                            SelectedTouchPiece.transform.position = oldposition;
                             SelectedTouchPiece.transform.DOPunchPosition(new Vector2(2.5f, 2.5f), 0.5f, 15);
                             SelectedTouchPiece.GetComponentInParent<Animator>().enabled = true;
                             SelectedTouchPiece.GetComponentInParent<Animator>().SetTrigger("WrongMatch");
@@ -1394,6 +1398,9 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
         {
             Singleton<AudioManager>.Instance.PlayButtonClickSound();
             IsReplay = true;
+            numbercount = 0;
+            CancelInvoke("QuestionAnimRandom");
+            StopCoroutine("OnComplete");
 
             ReplayBtn.SetActive(false);
             if (MainPanel != null)

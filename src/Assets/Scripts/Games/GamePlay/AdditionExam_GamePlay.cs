@@ -154,7 +154,7 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
                 RandomNumberStartRange = 0;
             else
                 RandomNumberStartRange = 1;
-            RandomNumberEndRange = 5;
+            RandomNumberEndRange = 6;
         }
 
 		if(!IsReplay)
@@ -166,7 +166,7 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
 			}
 			Second_Random_number = UnityEngine.Random.Range (RandomNumberStartRange, RandomNumberEndRange);
 			Result = First_Random_Number + Second_Random_number;
-			if (Result > (RandomNumberEndRange-1))
+			while (Result > (RandomNumberEndRange-1))
 			{
 				if (First_Random_Number > Second_Random_number)
 				{
@@ -746,6 +746,11 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
     {
         Singleton<AudioManager>.Instance.PlayButtonClickSound();
         IsReplay = true;
+        CancelInvoke("ShowAlphabets");
+        CancelInvoke("QuestionAnimRandom");
+        StopCoroutine("OnComplete");
+        StopCoroutine("OnCompleteCountAnim");
+        StopCoroutine("OncompleteWave");
         ReplayBtn.SetActive(false);
         if (MainPanel != null)
             Destroy(MainPanel);

@@ -1094,6 +1094,11 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
     {
         Singleton<AudioManager>.Instance.PlayButtonClickSound();
         IsReplay = true;
+        CancelInvoke("ShowAlphabets");
+        CancelInvoke("QuestionAnimRandom");
+        StopCoroutine("OnComplete");
+        StopCoroutine("OnCompleteCountAnim");
+        StopCoroutine("OncompleteWave");
         ReplayBtn.SetActive(false);
         if (MainPanel != null)
         {

@@ -775,6 +775,11 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
     {
         Singleton<AudioManager>.Instance.PlayButtonClickSound();
         IsReplay = true;
+        CancelInvoke("ShowAlphabets");
+        CancelInvoke("QuestionAnimRandom");
+        StopCoroutine("OnComplete");
+        StopCoroutine("OnCompleteCountAnim");
+        StopCoroutine("OncompleteWave");
         ReplayBtn.SetActive(false);
         if (MainPanel != null)
         {

@@ -1089,7 +1089,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
                     Destroy(Toy_Trail.gameObject);
                 }
                 SelectedTouchPiece = null;
-                CloseSlider.GetComponent<Slider>().interactable = true;
+                CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
             }
         }
     }
@@ -1126,6 +1126,9 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
         }
         AudioManager.Instance.PlayButtonClickSound();
         IsReplay = true;
+        numbercount = 0;
+        CancelInvoke("QuestionAnimRandom");
+        StopCoroutine("OnComplete");
         ReplayBtn.SetActive(false);
         if (MainPanel != null)
         {
