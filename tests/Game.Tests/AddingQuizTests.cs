@@ -78,9 +78,7 @@ public class AddingQuizTests : GameTest
         ReplayDuringAndAfterTheCelebration("AdditionExam_GamePlay", () => "drag " + Option(true) + " MatchPart", "MatchPart/Parent_Text/Text", "NumberPart_1/Text");
         Run("call AdditionExam_GamePlay.OnReplay", "wait 5");
         Assert.Equal(sum, Sum());
-        int logged = Log.Count;
-        Run("wait 26");
-        Assert.Equal(2, Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt"));
+        Assert.Equal(2, LionPromptsIn(26));
     }
 
     [Fact]

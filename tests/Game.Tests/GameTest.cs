@@ -64,6 +64,14 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    // How often the lion says its prompt ("I believe in you", "You can do it") while the game runs that long.
+    protected int LionPromptsIn(float seconds)
+    {
+        int logged = Log.Count;
+        Run("wait " + seconds);
+        return Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt");
+    }
+
     protected static void Run(params string[] commands)
     {
         foreach (string command in commands) Player.Run(command);

@@ -129,9 +129,7 @@ public class SubtractingFunTests : GameTest
         Assert.Equal((a, b), (Number("Number1"), Number("Number2")));
         Assert.Equal(options, Options.Select(OptionValue).OrderBy(o => o));
         Assert.Contains(Log.Skip(logged), l => names.Any(n => l == "sound: " + n.Replace(" ", "")));
-        logged = Log.Count;
-        Run("wait 26");
-        Assert.Equal(2, Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt"));
+        Assert.Equal(2, LionPromptsIn(26));
         Run("drag " + Piece(true) + " Result", "wait 9");
         XElement row = Assert.Single(Rows());
         Assert.Equal(a + " - " + b + " = " + (a - b), (string)row.Attribute("Equation"));

@@ -73,9 +73,7 @@ public class SubtractingQuizTests : GameTest
 
         Assert.Equal(question, Question());
         Assert.Equal(options, Options.Select(o => TextOf(o + "/Text")).OrderBy(t => t));
-        int logged = Log.Count;
-        Run("wait 26");
-        Assert.Equal(2, Log.Skip(logged).Count(l => l == "sound: Ibelieveinyou" || l == "sound: YouCanDoIt"));
+        Assert.Equal(2, LionPromptsIn(26));
         ReplayDuringAndAfterTheCelebration("SubtractionExam_GamePlay", () => "drag " + Option(true) + " MatchPart", "MatchPart/Parent_Text/Text", "NumberPart_1/Text");
         Assert.Equal(question, Question());
         Assert.All(Rows(), row => Assert.Equal(question, (string)row.Attribute("Equation")));
