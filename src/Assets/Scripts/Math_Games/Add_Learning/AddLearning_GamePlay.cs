@@ -904,7 +904,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
 
                 GameObject childObject = ChildObject.transform.Find(ChildObject.name).gameObject;
 
-                Color32 tempColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                Color32 tempColor = new Color32(255, 255, 255, 255);
                 childObject.GetComponent<Animator>().enabled = false;
 
                 childObject.GetComponent<Image>().DOColor(tempColor, 0.5f).OnComplete(() => {
@@ -919,7 +919,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             foreach (Transform ChildObject in AddLearningPanel_Right.transform) {
 
                 GameObject childObjectName = ChildObject.transform.Find(ChildObject.name).gameObject;
-                Color32 tempColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                Color32 tempColor = new Color32(255, 255, 255, 255);
                 childObjectName.GetComponent<Animator>().enabled = false;
 
                 childObjectName.GetComponent<Image>().DOColor(tempColor, 0.5f).OnComplete(() => {
@@ -940,7 +940,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             foreach (Transform ChildObject in AddLearningPanel_Left.transform) {
 
                 GameObject childObjectName = ChildObject.transform.Find(ChildObject.name).gameObject;
-                Color32 tempColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                Color32 tempColor = new Color32(255, 255, 255, 255);
                 childObjectName.GetComponent<Image>().color = tempColor;
                 childObjectName.GetComponent<Button>().enabled = true;
                 childObjectName.GetComponent<Animator>().Play("toy_idole");
@@ -952,7 +952,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             foreach (Transform ChildObject in AddLearningPanel_Right.transform) {
 
                 GameObject childObjectName = ChildObject.transform.Find(ChildObject.name).gameObject;
-                Color32 tempColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                Color32 tempColor = new Color32(255, 255, 255, 255);
                 childObjectName.GetComponent<Image>().color = tempColor;
                 childObjectName.GetComponent<Button>().enabled = true;
                 childObjectName.GetComponent<Animator>().Play("toy_idole");
@@ -966,7 +966,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             foreach (Transform ChildObject in AddLearningPanel_Left.transform) {
 
                 GameObject childObjectName = ChildObject.transform.Find(ChildObject.name).gameObject;
-                Color32 tempColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                Color32 tempColor = new Color32(255, 255, 255, 255);
                 childObjectName.GetComponent<Image>().color = tempColor;
                 childObjectName.GetComponent<Animator>().Play("toy_idole");
 
@@ -978,7 +978,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             foreach (Transform ChildObject in AddLearningPanel_Right.transform) {
 
                 GameObject childObjectName = ChildObject.transform.Find(ChildObject.name).gameObject;
-                Color32 tempColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+                Color32 tempColor = new Color32(255, 255, 255, 255);
                 childObjectName.GetComponent<Image>().color = tempColor;
                 childObjectName.GetComponent<Animator>().Play("toy_idole");
 

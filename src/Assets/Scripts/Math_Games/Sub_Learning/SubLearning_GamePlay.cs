@@ -785,7 +785,7 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
 
         SelectedTouchPiece.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         SelectedTouchPiece.GetComponent<BoxCollider2D>().enabled = false;
-        SelectedTouchPiece.GetComponent<Canvas>().sortingOrder = 2 + 0;
+        SelectedTouchPiece.GetComponent<Canvas>().sortingOrder = 2;
 
         Transform Back_effect = ParticleSpawner.ParticlePool.Spawn("font_back_effect");
         Back_effect.SetParent(SelectedTouchPiece.transform.parent);
