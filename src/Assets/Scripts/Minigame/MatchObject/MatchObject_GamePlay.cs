@@ -366,10 +366,10 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
                 int index = UnityEngine.Random.Range(0, RandomImageGenearation[Result - 1].Count);
                 randomNumberForImage = RandomImageGenearation[Result - 1][index];
                 RandomImageGenearation[Result - 1].RemoveAt(index);
-                var ImageNameToDispla = ImageName.ImageIndexList[Result - 1].ImageName[randomNumberForImage - 1];
+                var TargetObjectName = ImageName.ImageIndexList[Result - 1].ImageName[randomNumberForImage - 1];
                 ImageNameToDisplay = string.Empty;
-                ImageNameToDisplay = Result + " " + ImageNameToDispla;
-                ObjectName = ImageNameToDispla;
+                ImageNameToDisplay = Result + " " + TargetObjectName;
+                ObjectName = TargetObjectName;
             }
             else
             {
@@ -380,10 +380,10 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
                 int index = UnityEngine.Random.Range(0, RandomImageGenearation[Result - 1].Count);
                 randomNumberForImage = RandomImageGenearation[Result - 1][index];
                 RandomImageGenearation[Result - 1].RemoveAt(index);
-                var ImageNameToDispla = ImageName.ImageIndexList[Result - 1].ImageName[randomNumberForImage - 1];
+                var TargetObjectName = ImageName.ImageIndexList[Result - 1].ImageName[randomNumberForImage - 1];
                 ImageNameToDisplay = string.Empty;
-                ImageNameToDisplay = Result + " " + ImageNameToDispla;
-                ObjectName = ImageNameToDispla;
+                ImageNameToDisplay = Result + " " + TargetObjectName;
+                ObjectName = TargetObjectName;
             }
           
         }
@@ -392,7 +392,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
         for (int j = 0; j < Result; j++)
         {
             GameObject FirstObject = MatchObjectPrefab.transform.Find("Object_" + (j + 1) + "/Object_" + (j + 1)).gameObject;
-            FirstObject.GetComponent<Image>().sprite = (Sprite)Resources.Load("Texture/MatchObject/" + Result + "/" + randomNumberForImage, typeof(Sprite)) as Sprite;
+            FirstObject.GetComponent<Image>().sprite = Resources.Load("Texture/MatchObject/" + Result + "/" + randomNumberForImage, typeof(Sprite)) as Sprite;
             if (Result >= 2 && Result <= 10)
             {
                 FirstObject.transform.parent.GetComponent<SetObjectivePosition>().OnSetPosition(randomNumberForImage);
@@ -448,7 +448,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
             HelpObject.GetComponent<RectTransform>().transform.localScale = Vector3.one;
             HelpObject.transform.Find("hand_click/shape/Text").gameObject.SetActive(true);
             HelpObject.transform.Find("hand_click/shape/Text").GetComponent<Text>().text = RandomNumberOption[0].ToString();
-            HelpObject.transform.Find("hand_click/shape").GetComponent<Image>().sprite = (Sprite)Resources.Load("Texture/Help/Green-button", typeof(Sprite)) as Sprite;
+            HelpObject.transform.Find("hand_click/shape").GetComponent<Image>().sprite = Resources.Load("Texture/Help/Green-button", typeof(Sprite)) as Sprite;
             HelpObject.transform.Find("hand_click").GetComponent<Animator>().enabled = true;
             HelpObject.transform.Find("hand_click").GetComponent<Animator>().SetTrigger("MatchHint");
         }
@@ -465,7 +465,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
         //lion animation
         LionSpine_GamePlay.Instance.MotivateAnimation(count);
 
-        Sprite CurrentSprite = (Sprite)Resources.Load("Texture/CountNumber/" + count, typeof(Sprite)) as Sprite;
+        Sprite CurrentSprite = Resources.Load("Texture/CountNumber/" + count, typeof(Sprite)) as Sprite;
         Object.transform.Find("ParentNumber/Number").GetComponent<Image>().sprite = CurrentSprite;
         Object.transform.Find("ParentNumber/Number").GetComponent<Image>().SetNativeSize();
         Object.transform.Find("ParentNumber/Number").gameObject.SetActive(true);
@@ -831,7 +831,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
         MainPanel1.transform.GetComponent<RectTransform>().localScale = Vector3.one;
         MainPanel1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, 0f);
 
-        MainPanel1.transform.Find("object").GetComponent<Image>().sprite = (Sprite)Resources.Load("Texture/MatchObject/" + Result + "/" + randomNumberForImage, typeof(Sprite)) as Sprite;
+        MainPanel1.transform.Find("object").GetComponent<Image>().sprite = Resources.Load("Texture/MatchObject/" + Result + "/" + randomNumberForImage, typeof(Sprite)) as Sprite;
         MainPanel1.transform.Find("text/Text").GetComponent<Text>().text = ImageNameToDisplay;
         MainPanel1.transform.Find("object").GetComponent<Image>().SetNativeSize();
 
