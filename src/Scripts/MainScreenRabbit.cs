@@ -3,7 +3,7 @@ using System.Collections;
 
 public class MainScreenRabbit : MonoBehaviour
 {
-    private Spine.Unity.SkeletonAnimation LionSkeletonAnimation;
+    private Spine.Unity.SkeletonAnimation RabbitSkeletonAnimation;
     public static bool IsRabbitInScree;
     public static MainScreenRabbit instance = null;
     public AudioClip Rabbit_Hi;
@@ -14,11 +14,11 @@ public class MainScreenRabbit : MonoBehaviour
     }
     void Start()
     {
-        LionSkeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
-        LionSkeletonAnimation.state.Complete += LionAnimationsCompleteCallbacks;
+        RabbitSkeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
+        RabbitSkeletonAnimation.state.Complete += RabbitAnimationsCompleteCallbacks;
     }
 
-    void LionAnimationsCompleteCallbacks(Spine.AnimationState state, int trackIndex, int loopCount)
+    void RabbitAnimationsCompleteCallbacks(Spine.AnimationState state, int trackIndex, int loopCount)
     {
         if (state.ToString().Equals("Main_Menu_Hi"))
         {
@@ -33,8 +33,8 @@ public class MainScreenRabbit : MonoBehaviour
         {
             IsRabbitInScree = true;
             yield return new WaitForSeconds(0f);
-            LionSkeletonAnimation.state.ClearTracks();
-            LionSkeletonAnimation.state.SetAnimation(0, "Main_Menu_Hi", false);
+            RabbitSkeletonAnimation.state.ClearTracks();
+            RabbitSkeletonAnimation.state.SetAnimation(0, "Main_Menu_Hi", false);
             if (Singleton<StackManager>.Instance.PeekScreen().name == "MainScreen")
             {
                 StartCoroutine(Singleton<MainMenu>.Instance.PlayClip(Rabbit_Hi,0.55f));
@@ -47,8 +47,8 @@ public class MainScreenRabbit : MonoBehaviour
         {
             IsRabbitInScree = true;
             yield return new WaitForSeconds(0f);
-            LionSkeletonAnimation.state.ClearTracks();
-            LionSkeletonAnimation.state.SetAnimation(0, "Main_Menu_Hi", false);
+            RabbitSkeletonAnimation.state.ClearTracks();
+            RabbitSkeletonAnimation.state.SetAnimation(0, "Main_Menu_Hi", false);
             if (Singleton<StackManager>.Instance.PeekScreen().name == "MainScreen")
             {
                 StartCoroutine(Singleton<MainMenu>.Instance.PlayClip(Rabbit_Hi,0.55f));

@@ -27,14 +27,14 @@ public class ReportCard : Singleton<ReportCard> {
 
 		var innerDocElements = (from o in Singleton<GameDataManager>.Instance.xDocReport.Root.Elements("MathsData") select o).ToList();
 
-		int value2 = 0, value1 = 0;
-		value2 =innerDocElements.Count(o => o.Attribute("SubModeName").Value == "Sub" );
-		value1 =innerDocElements.Count(o => o.Attribute("SubModeName").Value == "Add" );
-		if ((value2 > 0 && value1 > 0) || value2 == 0 ) {
+		int subCount = 0, addCount = 0;
+		subCount =innerDocElements.Count(o => o.Attribute("SubModeName").Value == "Sub" );
+		addCount =innerDocElements.Count(o => o.Attribute("SubModeName").Value == "Add" );
+		if ((subCount > 0 && addCount > 0) || subCount == 0 ) {
 			AddObject.SetActive (true);
 			SubObject.SetActive (false);
 			TypeOfselection = "Add";
-		} else if(value1 == 0){
+		} else if(addCount == 0){
 			AddObject.SetActive (false);
 			SubObject.SetActive (true);
 			TypeOfselection = "Sub";

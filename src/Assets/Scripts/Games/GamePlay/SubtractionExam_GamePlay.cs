@@ -12,7 +12,7 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
 
     private int First_Random_Number;
     private int Second_Random_number;
-    private int num;
+    private int SecondNumberCandidate;
     private int Result;
     private int RetryCount;
     private bool ismousepress = false;
@@ -213,8 +213,8 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
                 RandomNumberStartRange = 1;
                 First_Random_Number = UnityEngine.Random.Range(RandomNumberStartRange, RandomNumberEndRange);
             }
-            num = UnityEngine.Random.Range(RandomNumberStartRange, RandomNumberEndRange);
-            Second_Random_number = (num > First_Random_Number) ? UnityEngine.Random.Range(RandomNumberStartRange, First_Random_Number - 1) : num;
+            SecondNumberCandidate = UnityEngine.Random.Range(RandomNumberStartRange, RandomNumberEndRange);
+            Second_Random_number = (SecondNumberCandidate > First_Random_Number) ? UnityEngine.Random.Range(RandomNumberStartRange, First_Random_Number - 1) : SecondNumberCandidate;
             Result = First_Random_Number - Second_Random_number;
             RandomNumberOption.Clear();
             RandomNumberOption.Add(Result);

@@ -878,8 +878,8 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
                         {
                             Destroy(HelpObject);
                         }
-                        string num = SelectedTouchPiece.transform.Find("Text").GetComponent<Text>().text;
-                        PlayObjectSound(num);
+                        string sign = SelectedTouchPiece.transform.Find("Text").GetComponent<Text>().text;
+                        PlayObjectSound(sign);
                         StartCoroutine(PlayClip(ObjectPickSound, .1f));
                         oldposition = SelectedTouchPiece.transform.position;
                     }
@@ -983,8 +983,8 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
                     }
                     Singleton<InputController>.Instance.DisableInputForDelay(.5f);
                     SelectedTouchPiece.GetComponentInParent<Canvas>().sortingOrder = 3;
-                    float a = Vector2.Distance(SelectedTouchPiece.transform.position, RightPlaceToMatch.transform.position);
-                    if (a < 2.0f)
+                    float dist = Vector2.Distance(SelectedTouchPiece.transform.position, RightPlaceToMatch.transform.position);
+                    if (dist < 2.0f)
                     {
                         if (SelectedTouchPiece.CompareTag(RightOption))
                         {
