@@ -790,9 +790,9 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
         if (IsFocus)
             OnWrongMatch();
     }
-    void OnApplicationPause(bool IsFocus)
+    void OnApplicationPause(bool IsPaused)
     {
-        if (IsFocus)
+        if (IsPaused)
         {
             PlayerPrefs.SetInt("AddExamNumberCompletionCount", AddExamNumberCompletionCount);
             OnWrongMatch();

@@ -826,9 +826,9 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
             OnWrongMatch();
         }
     }
-    void OnApplicationPause(bool IsFocus)
+    void OnApplicationPause(bool IsPaused)
     {
-        if (IsFocus)
+        if (IsPaused)
         {
             PlayerPrefs.SetInt("SubExamNumberCompletionCount", SubExamNumberCompletionCount);
             OnWrongMatch();

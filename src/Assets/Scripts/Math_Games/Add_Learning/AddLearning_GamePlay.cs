@@ -1171,9 +1171,9 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
         SelectedTouchPiece = null;
     }
 
-    private void OnApplicationPause(bool IsFocus) {
+    private void OnApplicationPause(bool IsPaused) {
 
-        if (IsFocus) {
+        if (IsPaused) {
 
             PlayerPrefs.SetInt("AddLearningCompletionCount", AddLearningCompletionCount);
 

@@ -1367,9 +1367,9 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
                 CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
             }
         }
-        void OnApplicationPause(bool IsFocus)
+        void OnApplicationPause(bool IsPaused)
         {
-            if (IsFocus)
+            if (IsPaused)
             {
 
 

@@ -1068,9 +1068,9 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
         }
     }
 
-    void OnApplicationPause(bool IsFocus)
+    void OnApplicationPause(bool IsPaused)
     {
-        if (IsFocus)
+        if (IsPaused)
         {
             PlayerPrefs.SetInt("SubLearningNumberCompletionCount", SubLearningNumberCompletionCount);
             OnWrongMatch();

@@ -1094,9 +1094,9 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
         }
     }
 
-    private void OnApplicationPause(bool isFous)
+    private void OnApplicationPause(bool IsPaused)
     {
-        if (isFous)
+        if (IsPaused)
         {
             PlayerPrefs.SetInt("MatchNumberCompletionCount", MatchNumberCompletionCount);
             IsTouch = false;
