@@ -219,7 +219,7 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
         {
             for (int i = RandomNumberOption.Count - 1; i > 0; i--)
             {
-                int j = Random.Range(0, RandomNumberOption.Count - 1);
+                int j = Random.Range(0, i + 1);
                 int temp = RandomNumberOption[i];
                 RandomNumberOption[i] = RandomNumberOption[j];
                 RandomNumberOption[j] = temp;
@@ -306,9 +306,9 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
         {
             ismousepress = true;
             SelectedTouchPiece = ReturnClickedObjects(hit, position, fingerid);
-			Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
             if (SelectedTouchPiece != null)
             {                
+				Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
 				string number = SelectedTouchPiece.transform.Find("Text").GetComponent<Text>().text;
 				PlayObjectSound (number);                            
                 StartCoroutine(PlayClip(ObjectPickSound, 0.1f));
@@ -783,6 +783,7 @@ public class AdditionExam_GamePlay : Singleton<AdditionExam_GamePlay>
             targetFingerId = -1;
             SelectedTouchPiece = null;
 			CloseSlider.GetComponent<GraphicRaycaster> ().enabled =true;
+			InvokeRepeating ("ShowAlphabets", 13f, 13f);
         }
     }
     void OnApplicationFocus(bool IsFocus)

@@ -254,7 +254,7 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
         {
             for (int i = RandomNumberOption.Count - 1; i > 0; i--)
             {
-                var j = UnityEngine.Random.Range(0, RandomNumberOption.Count - 1);
+                var j = UnityEngine.Random.Range(0, i + 1);
                 var key = RandomNumberOption[i];
                 RandomNumberOption[i] = RandomNumberOption[j];
                 RandomNumberOption[j] = key;
@@ -332,9 +332,9 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
         {
             ismousepress = true;
             SelectedTouchPiece = ReturnClickedObjects(hit, position, fingerid);
-            Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
             if (SelectedTouchPiece != null)
             {
+                Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
                 string Number = SelectedTouchPiece.transform.Find("Text").GetComponent<Text>().text;
                 PlayObjectSound(Number);
                 StartCoroutine(PlayClip(ObjectPickSound, 0.1f));
@@ -817,6 +817,7 @@ public class SubtractionExam_GamePlay : Singleton<SubtractionExam_GamePlay>
             targetFingerId = -1;
             SelectedTouchPiece = null;
             CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
+            InvokeRepeating("ShowAlphabets", 13.0f, 13.0f);
         }
     }
     void OnApplicationFocus(bool IsFocus)

@@ -560,7 +560,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
 
         if (PlayerPrefs.GetInt("AddlearnigHelp", 0) != 0) {
             for (var i = RandomNumberOption.Count - 1; i > 0; i--) {
-                var r = UnityEngine.Random.Range(0, RandomNumberOption.Count - 1);
+                var r = UnityEngine.Random.Range(0, i + 1);
                 var tmp = RandomNumberOption[i];
                 RandomNumberOption[i] = RandomNumberOption[r];
                 RandomNumberOption[r] = tmp;
@@ -621,9 +621,9 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
         if (hit.collider != null) {
 
             SelectedTouchPiece = ReturnClickedObjects(hit, position, fingerid);
-            //Activating Lion Object move
-            Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
             if (SelectedTouchPiece != null) {
+                //Activating Lion Object move
+                Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
                 IsTouch = true;
                 string name = SelectedTouchPiece.transform.Find(SelectedTouchPiece.name + "/Text").GetComponent<Text>().text;
                 SelectedTouchPiece.transform.Find(SelectedTouchPiece.name).GetComponent<Animator>().enabled = false;
@@ -1003,6 +1003,7 @@ public class AddLearning_GamePlay : Singleton<AddLearning_GamePlay> {
             SelectedTouchPiece.GetComponentInChildren<Animator>().SetTrigger("WrongMatch");
             SelectedTouchPiece = null;
             CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
+            InvokeRepeating("ShowAlphabets", 13f, 13f);
         }
     }
 

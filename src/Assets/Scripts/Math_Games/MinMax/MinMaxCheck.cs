@@ -869,10 +869,10 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
                 {
                     ismousepress = true;
                     SelectedTouchPiece = ReturnClickedObjects(hit, position, fingerid);
-                    Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
 
                     if (SelectedTouchPiece != null)
                     {
+                        Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
                         IsTouch = true;
                         if (HelpObject != null)
                         {
@@ -1365,6 +1365,7 @@ public class MinMaxCheck : Singleton<MinMaxCheck>
 
                 SelectedTouchPiece = null;
                 CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
+                InvokeRepeating("ShowAlphabets", 13, 13);
             }
         }
         void OnApplicationPause(bool IsPaused)

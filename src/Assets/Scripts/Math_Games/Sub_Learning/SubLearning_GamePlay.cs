@@ -477,7 +477,7 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
         {
             for (int i = RandomNumberOption.Count - 1; i > 0; i--)
             {
-                int rnd = Random.Range(0, RandomNumberOption.Count - 1);
+                int rnd = Random.Range(0, i + 1);
                 int temp = RandomNumberOption[i];
                 RandomNumberOption[i] = RandomNumberOption[rnd];
                 RandomNumberOption[rnd] = temp;
@@ -552,9 +552,9 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
         {
             ismousepress = true;
             SelectedTouchPiece = ReturnClickedObjects(hit, position, fingerid);
-            Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
             if (SelectedTouchPiece != null)
             {
+                Singleton<LionSpine_GamePlay>.Instance.isObjectiveMove = true;
                 IsTouch = true;
                 string NumberName = SelectedTouchPiece.transform.Find(SelectedTouchPiece.name + "/Text").GetComponent<Text>().text;
                 PlayObjectSound(NumberName);
@@ -1055,6 +1055,7 @@ public class SubLearning_GamePlay : Singleton<SubLearning_GamePlay>
                 targetFingerId = -1;
                 SelectedTouchPiece = null;
                 CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
+                InvokeRepeating("ShowAlphabets", 13f, 13f);
             }
         }
     }

@@ -330,7 +330,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
         {
             for (int i = RandomNumberOption.Count - 1; i > 0; i--)
             {
-                int randomNumber = UnityEngine.Random.Range(0, RandomNumberOption.Count - 1);
+                int randomNumber = UnityEngine.Random.Range(0, i + 1);
                 int temp = RandomNumberOption[i];
                 RandomNumberOption[i] = RandomNumberOption[randomNumber];
                 RandomNumberOption[randomNumber] = temp;
@@ -1090,6 +1090,7 @@ public class MatchObject_GamePlay : Singleton<MatchObject_GamePlay>
                 }
                 SelectedTouchPiece = null;
                 CloseSlider.GetComponent<GraphicRaycaster>().enabled = true;
+                InvokeRepeating("ShowAlphabets", 13, 13);
             }
         }
     }
