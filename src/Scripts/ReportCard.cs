@@ -30,7 +30,7 @@ public class ReportCard : Singleton<ReportCard> {
 		int subCount = 0, addCount = 0;
 		subCount =innerDocElements.Count(o => o.Attribute("SubModeName").Value == "Sub" );
 		addCount =innerDocElements.Count(o => o.Attribute("SubModeName").Value == "Add" );
-		if ((subCount > 0 && addCount > 0) || subCount == 0 ) {
+		if (subCount == 0) {
 			AddObject.SetActive (true);
 			SubObject.SetActive (false);
 			TypeOfselection = "Add";

@@ -79,7 +79,7 @@ public class ReportCardTests : GameTest
     }
 
     [Fact]
-    public void StartOpensTheSubTabOnlyWhenNoAddRowsExist()
+    public void StartOpensTheSubTabWhenNoAddRowsExistOrItWasChosenLast()
     {
         Save("Sub", 2);
         PlayerPrefs.SetString("ReportcardSelectionType", "Add");
@@ -89,12 +89,12 @@ public class ReportCardTests : GameTest
         Assert.Equal(new[] { "1 Sub sum 2 Subtracting Quiz 1", "2 Sub sum 1 Subtracting Quiz 0" }, Rows());
         Run("back", "wait 1");
 
-        // With both kinds the Add tab opens, whatever was chosen last.
+        // With both kinds the tab chosen last opens.
         Save("Add", 1);
         PlayerPrefs.SetString("ReportcardSelectionType", "Sub");
         Run("open ReportCard");
-        Assert.True(Screen<ReportCard>().AddObject.activeSelf);
-        Assert.Equal(new[] { "1 Add sum 1 Adding Quiz 0" }, Rows());
+        Assert.True(Screen<ReportCard>().SubObject.activeSelf);
+        Assert.Equal(2, Rows().Length);
     }
 
     [Fact]
