@@ -592,5 +592,6 @@ public class LionSpine_GamePlay : Singleton<LionSpine_GamePlay>
     public void StopSound()
     {
         GetComponent<AudioSource>().clip = null;
+        GetComponent<AudioSource>().Stop();
     }
 }

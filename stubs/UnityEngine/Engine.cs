@@ -188,6 +188,7 @@ namespace UnityEngine
         public bool loop;
         public void PlayOneShot(AudioClip clip) { if (clip != null) Debug.Log("sound: " + clip.name); }
         public void Play() { PlayOneShot(clip); }
+        public void Stop() { } // a sound is only written when it starts, so nothing is left to cut
     }
 
     public class Sprite : Object { }

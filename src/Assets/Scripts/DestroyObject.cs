@@ -18,12 +18,10 @@ public class DestroyObject : MonoBehaviour {
 			yield return new WaitForSeconds (Delay);
 			
 			if (despawn) {
-				ParticleSpawner.ParticlePool.Despawn (transform, Delay);
+				ParticleSpawner.ParticlePool.Despawn (transform, 0);
 
 				transform.SetParent (ParticleSpawner.PartiplePoolRoot);
 			} else {
-				yield return new WaitForSeconds (Delay);
-				
 				Destroy (gameObject);
 			}
 		}

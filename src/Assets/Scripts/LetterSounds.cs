@@ -547,22 +547,22 @@ return 0f;
         switch(ModeName)
         {
             case "LearnToCount":
-            StartCoroutine(PlayClip(SoundObject.LearnToCount));
+            StartCoroutine(PlayClip(SoundObject.LearnToCount,Delay));
             return SoundObject.LearnToCount.length;
             case "CompareNumber":
-            StartCoroutine(PlayClip(SoundObject.CompareTheNumbers));
+            StartCoroutine(PlayClip(SoundObject.CompareTheNumbers,Delay));
             return SoundObject.CompareTheNumbers.length;
             case "SolvePuzzle":
-            StartCoroutine(PlayClip(SoundObject.SolveThePuzzle));
+            StartCoroutine(PlayClip(SoundObject.SolveThePuzzle,Delay));
             return SoundObject.SolveThePuzzle.length;
             case "AdditionFun":
-            StartCoroutine(PlayClip(SoundObject.LetsPracticeAddition));
+            StartCoroutine(PlayClip(SoundObject.LetsPracticeAddition,Delay));
             return SoundObject.LetsPracticeAddition.length;
             case "SubtractionFun":
-            StartCoroutine(PlayClip(SoundObject.LetsPracticeSubtraction));
+            StartCoroutine(PlayClip(SoundObject.LetsPracticeSubtraction,Delay));
             return SoundObject.LetsPracticeSubtraction.length;
             case "FindTheAnswer":
-            StartCoroutine(PlayClip(SoundObject.FindTheAnswer));
+            StartCoroutine(PlayClip(SoundObject.FindTheAnswer,Delay));
             return SoundObject.FindTheAnswer.length;
             default:
             return 0f;
@@ -574,13 +574,13 @@ return 0f;
         switch(SoundName)
         {
             case "NoSound":
-            StartCoroutine(PlayClip(SoundObject.NoSound));
+            StartCoroutine(PlayClip(SoundObject.NoSound,Delay));
             break;
             case "Ibelieveinyou":
-            StartCoroutine(PlayClip(SoundObject.Ibelieveinyou));
+            StartCoroutine(PlayClip(SoundObject.Ibelieveinyou,Delay));
             break;
             case "YouCanDoIt":
-            StartCoroutine(PlayClip(SoundObject.YouCanDoIt));
+            StartCoroutine(PlayClip(SoundObject.YouCanDoIt,Delay));
             break;
             
         }
